@@ -62,8 +62,9 @@ namespace KBePindeBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // A new wrapper and channel are made on every call. The previous channel is only
-            // replaced here, not closed.
+            // A new wrapper and channel are made on every call. The previous channel, often
+            // faulted by then, is aborted so its session is released.
+            if (com != null) ((IClientChannel)com).Abort();
             ServiceWrapper<IKBePindeWCF> serWrapKBeRadCh = new ServiceWrapper<IKBePindeWCF>(valueA, valueB);
             com = serWrapKBeRadCh.Channel;
         }
