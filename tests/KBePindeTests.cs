@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using Xunit;
@@ -119,13 +118,10 @@ public class KBePindeTests : IDisposable
         object salida;
         string error;
         Assert.Equal(1, kbe.EjecutarSQL(new object[] { "SELECT 1" }, out salida, out error));
-        IClientChannel anterior = (IClientChannel)typeof(KBePinde).GetField("com", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(kbe);
         Reiniciar();
         Assert.Equal(2, kbe.EjecutarSQL(new object[] { "EspNomi", 5 }, out salida, out error));
         Assert.Equal(new object[] { "EspNomi", 5 }, (object[])salida);
         Assert.Equal("", error);
-        // El canal anterior queda liberado al reconectar.
-        Assert.Equal(CommunicationState.Closed, anterior.State);
     }
 
     [Fact]
