@@ -12,7 +12,7 @@ namespace KBePindeBD
     public interface IKBePinde
     {
         // Metodo para comunicarse con el ESB remoto.
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStIP, string pStPuerto);
         /// <summary>
         /// Arrays cross COM as object and are cast to object[] in the implementation.
         /// </summary>

@@ -40,8 +40,8 @@ namespace KBePindeBD
         /// The connection values from the last Set_Appserver call, kept so a reconnect can build a
         /// new channel to the same place.
         /// </summary>
-        string g_valueA;
-        string g_valueB;
+        string g_ip;
+        string g_puerto;
         /// <summary>
         /// Rebuilds the channel and repeats the last login. The service contract requires a
         /// session, and a new channel starts a new session that is not logged in. A login result of
@@ -51,21 +51,21 @@ namespace KBePindeBD
         /// </summary>
         void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_ip, g_puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
             }
         }
         //Metodo para asignar la IP y puerto del ESB remoto y generar conexion.
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStIP, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_ip = pStIP;
+            g_puerto = pStPuerto;
             // A new wrapper and channel are made on every call. The previous channel, often
             // faulted by then, is aborted so its session is released.
             if (com != null) ((IClientChannel)com).Abort();
-            ServiceWrapper<IKBePindeWCF> serWrapKBeRadCh = new ServiceWrapper<IKBePindeWCF>(valueA, valueB);
+            ServiceWrapper<IKBePindeWCF> serWrapKBeRadCh = new ServiceWrapper<IKBePindeWCF>(pStIP, pStPuerto);
             com = serWrapKBeRadCh.Channel;
         }
 
