@@ -65,8 +65,7 @@ namespace KBePindeBD
             // A new wrapper and channel are made on every call. The previous channel, often
             // faulted by then, is aborted so its session is released.
             if (com != null) ((IClientChannel)com).Abort();
-            ServiceWrapper<IKBePindeWCF> serWrapKBeRadCh = new ServiceWrapper<IKBePindeWCF>(pStIP, pStPuerto);
-            com = serWrapKBeRadCh.Channel;
+            com = new ServiceWrapper<IKBePindeWCF>(pStIP, pStPuerto).Channel;
         }
 
         /// <summary>
