@@ -561,19 +561,19 @@ namespace KBePindeBD
                 // Errors from this retry are not wrapped.
                 InicializaServer();
                 arg = (Object[])pDataIN;
-                Object[] pDataOut10;
-                Int32 ret10 = com.EjecutarSQL(arg, out pDataOut10, out pStError);
-                pDataOUT = pDataOut10;
-                return ret10;
+                Object[] pDataOut;
+                Int32 ret = com.EjecutarSQL(arg, out pDataOut, out pStError);
+                pDataOUT = pDataOut;
+                return ret;
             }
             catch (TimeoutException ex)
             {
                 InicializaServer();
                 arg = (Object[])pDataIN;
-                Object[] pDataOut1;
-                Int32 ret1 = com.EjecutarSQL(arg, out pDataOut1, out pStError);
-                pDataOUT = pDataOut1;
-                return ret1;
+                Object[] pDataOut;
+                Int32 ret = com.EjecutarSQL(arg, out pDataOut, out pStError);
+                pDataOUT = pDataOut;
+                return ret;
             }
             catch (Exception ex)
             {
@@ -640,19 +640,19 @@ namespace KBePindeBD
                 // Same single retry after reconnecting as in EjecutarSQL.
                 InicializaServer();
                 arg = (Object[])pDataIn;
-                Object[] pDataOut10;
-                Int32 ret10 = com.Progreso(arg, out pDataOut10, out pStError);
-                pDataOut = pDataOut10;
-                return ret10;
+                Object[] pDataOutX;
+                Int32 ret = com.Progreso(arg, out pDataOutX, out pStError);
+                pDataOut = pDataOutX;
+                return ret;
             }
             catch (TimeoutException ex)
             {
                 InicializaServer();
                 arg = (Object[])pDataIn;
-                Object[] pDataOut1;
-                Int32 ret1 = com.Progreso(arg, out pDataOut1, out pStError);
-                pDataOut = pDataOut1;
-                return ret1;
+                Object[] pDataOutX;
+                Int32 ret = com.Progreso(arg, out pDataOutX, out pStError);
+                pDataOut = pDataOutX;
+                return ret;
             }
             catch (Exception ex)
             {
